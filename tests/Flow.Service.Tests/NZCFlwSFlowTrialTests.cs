@@ -5,7 +5,7 @@ using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 
 using Melbelor.ZAF.Base.Service;
-using Melbelor.ZAF.Flow.Service;
+using Melbelor.ZAF.Base.Service.DataClasses_1;
 using Melbelor.ZAF.Flow.Service.DataClasses_1;
 using Xunit;
 
@@ -135,7 +135,7 @@ namespace Melbelor.ZAF.Flow.Service.Tests
             Assert.Equal(MeasurementAcquisitionStatus.NOT_ACQUIRED, measurement.AcquisitionStatus);
             Assert.True(Double.IsNaN(measurement.FlowActivityPercentage));
             Assert.Equal(ApplicationEvent.MEASUREMENT_SHAPE_CHANGED, m_lstEvents[1].Item1);
-            Assert.Same(measurement, ((NZCBaseSEventHint<Base.Service.DataClasses_1.NZCBaseSMeasurementBase1>)m_lstEvents[1].Item2).Value);
+            Assert.Same(measurement, ((NZCBaseSEventHint<NZCBaseSMeasurementBase1>)m_lstEvents[1].Item2).Value);
         }
 
         [Theory]
