@@ -7,6 +7,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using Melbelor.ZAF.Base.Service;
 using Melbelor.ZAF.Base.Service.DataClasses_1;
 using Melbelor.ZAF.Flow.Service.DataClasses_1;
+using Melbelor.ZAF.Text;
 using Xunit;
 
 namespace Melbelor.ZAF.Flow.Service.Tests
@@ -186,7 +187,7 @@ namespace Melbelor.ZAF.Flow.Service.Tests
             Assert.NotEqual(measurement.ID, subject.AddMeasurement(0, 1, ShapeType.POLYGON,
                 Array.AsReadOnly(Triangle), TriangleBounds, null).ID);
 
-            File.WriteAllText(Path.Combine(strFolder, loaded.ID + ".dat"), "corrupt");
+            File.WriteAllText(Path.Combine(strFolder, loaded.ID + NZCTxtStrings.DataFileExtension), "corrupt");
             Assert.False(loaded.LoadMeasurementData(strFolder));
             Directory.Delete(strFolder, true);
         }
