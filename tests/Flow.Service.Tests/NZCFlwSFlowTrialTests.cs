@@ -17,6 +17,10 @@ namespace Melbelor.ZAF.Flow.Service.Tests
         private static readonly Point[] Triangle = { new Point(0, 0), new Point(8, 0), new Point(0, 8) };
         private static readonly Rectangle TriangleBounds = new Rectangle(0, 0, 9, 9);
 
+        [Serializable]
+        private class ForeignData : NZCFlwSFlowMeasurementData1
+        { }
+
         private readonly List<Tuple<ApplicationEvent, Object>> m_lstEvents = new List<Tuple<ApplicationEvent, Object>>();
         private readonly List<String> m_lstLog = new List<String>();
         private readonly NZCFlwSFlowTrial1 m_trial = new NZCFlwSFlowTrial1();
@@ -186,6 +190,11 @@ namespace Melbelor.ZAF.Flow.Service.Tests
             Assert.Equal(dExpected, subject.Measurements[0].FlowActivityPercentage);
             Assert.NotEqual(measurement.ID, subject.AddMeasurement(0, 1, ShapeType.POLYGON,
                 Array.AsReadOnly(Triangle), TriangleBounds, null).ID);
+
+            // A data file may only hold the measurement data types.
+            loaded.MeasurementData.MapMeasurementIDToMeasurementData[measurement.ID] = new ForeignData();
+            Assert.True(loaded.SaveMeasurementData(strFolder));
+            Assert.False(loaded.LoadMeasurementData(strFolder));
 
             File.WriteAllText(Path.Combine(strFolder, loaded.ID + NZCTxtStrings.DataFileExtension), "corrupt");
             Assert.False(loaded.LoadMeasurementData(strFolder));

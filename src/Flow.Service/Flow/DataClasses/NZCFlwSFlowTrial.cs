@@ -118,7 +118,7 @@ namespace Melbelor.ZAF.Flow.Service.DataClasses_1
             String strFilePath = Path.Combine(strDataFolder, strFileName);
 
             FileStream fs = new FileStream(strFilePath, FileMode.Open, FileAccess.Read);
-            IFormatter iFormatter = new BinaryFormatter();
+            IFormatter iFormatter = new BinaryFormatter { Binder = new NZCFlwSFlowMeasurementDataBinder1() };
             try
             {
                 m_measurementData = (NZCFlwSFlowTrialMeasurementData1)iFormatter.Deserialize(fs);
