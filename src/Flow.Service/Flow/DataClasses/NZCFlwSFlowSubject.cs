@@ -85,16 +85,16 @@ namespace Melbelor.ZAF.Flow.Service.DataClasses_1
 
         private NZCBaseSSimpleStatistics CalculateFlowActivityPercentageStatistics()
         {
-            NZCBaseSSimpleStatistics speedStatistics = new NZCBaseSSimpleStatistics();
+            NZCBaseSSimpleStatistics statisticsFlowActivityPercentage = new NZCBaseSSimpleStatistics();
             foreach (NZCFlwSFlowMeasurement1 measurement in m_lstMeasurements.Cast<NZCFlwSFlowMeasurement1>())
             {
                 if (measurement.AcquisitionStatus == MeasurementAcquisitionStatus.ACQUIRED)
                 {
-                    speedStatistics.Add(measurement.FlowActivityPercentage);
+                    statisticsFlowActivityPercentage.Add(measurement.FlowActivityPercentage);
                 }
             }
 
-            return speedStatistics;
+            return statisticsFlowActivityPercentage;
         }
     }
 }
